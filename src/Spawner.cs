@@ -96,8 +96,7 @@ public class Spawner : MonoBehaviour
                 // ObstacleHolder would recycle them.
                 go.transform.position = new Vector2(100f, -14f);
                 listObstaclePool.Add(go);
-                // Renamed to "prefabIndex-copyIndex", such as "2-4". AddObstacleItemToPool
-                // compares this name with Config.GEM_TAG.
+                // Renamed to "prefabIndex-copyIndex", such as "2-4".
                 go.name = i + "-" + j;
 
             }
@@ -188,7 +187,7 @@ public class Spawner : MonoBehaviour
     public void AddObstacleItemToPool(GameObject go)
     {
         //add coin
-        if(go.name == Config.GEM_TAG)
+        if(go.tag == Config.GEM_TAG)
         {
             foreach(Transform t in go.transform)
             {

@@ -26,4 +26,15 @@ public class RunTests : Start
         Assert.Equal(0, camera.y);
         Assert.Contains(Find("Obstacles").transform.Cast<Transform>(), o => o.position.x > player.x && o.position.x < 100);
     }
+
+    [Fact]
+    public void CollectedGemsShowAgainWhenTheRowGoesBackToThePool()
+    {
+        Boot();
+        Do("click Play", "wait 0.1");
+        DoWhenInView("gem");
+        var row = Find("Obstacles").transform.Cast<Transform>().Single(r => r.gameObject.activeSelf && r.Cast<Transform>().Any(g => !g.gameObject.activeSelf));
+        WaitFor(() => !row.gameObject.activeSelf);
+        Assert.All(row.Cast<Transform>(), g => Assert.True(g.gameObject.activeSelf));
+    }
 }

@@ -42,6 +42,33 @@ public abstract class Start
         }
     }
 
+    /// <summary>
+    /// Runs frames until the command finds what it touches in view.
+    /// </summary>
+    protected void DoWhenInView(string command)
+    {
+        for (int i = 0; i < 1000; i++)
+        {
+            int before = Printed.Length;
+            Do(command);
+            if (!Printed.Substring(before).Contains("in view"))
+            {
+                return;
+            }
+            Do("wait 0.1");
+        }
+        Assert.Fail(command + " never found anything in view");
+    }
+
+    protected static void WaitFor(Func<bool> condition)
+    {
+        for (int i = 0; i < 1000 && !condition(); i++)
+        {
+            Do("wait 0.1");
+        }
+        Assert.True(condition());
+    }
+
     protected string Printed => output.ToString();
 
     protected static GameObject Find(string name) => Engine.Active().First(g => g.name == name);
