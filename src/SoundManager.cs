@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Persists between scenes. Sound effects and music follow settings read once in Awake.
+/// Persists between scenes. Sound effects and music follow GM's settings each time they play.
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
@@ -19,8 +19,8 @@ public class SoundManager : MonoBehaviour
    public AudioClip tnt;
    public AudioClip buy;
 
-   private bool soundEnable;
-   private bool musicEnable;
+   private bool soundEnable => GM.instance.GetSoundEnable() == 1;
+   private bool musicEnable => GM.instance.GetMusicEnable() == 1;
 
    void Awake()
     {
@@ -34,10 +34,6 @@ public class SoundManager : MonoBehaviour
             Destroy(gameObject);
         }
 
-        // These flags are read even in a duplicate that is about to be destroyed, and they are
-        // never read again, so changing a setting affects only the next start.
-        soundEnable = GM.instance.GetSoundEnable() == 1;
-        musicEnable = GM.instance.GetMusicEnable() == 1;
         print("music : "+ GM.instance.GetMusicEnable());
     }
     // Start is called before the first frame update
