@@ -56,6 +56,7 @@ public static class Scenes
         MakeButton("Close", store.transform).onClick.AddListener(menu.CloseStore);
         menu.btnViewAds = MakeButton("ViewAds", store.transform);
         menu.btnViewAds.onClick.AddListener(RewardedVideo.Show);
+        menu.btnViewAds.gameObject.SetActive(false);
         menu.countDownText = MakeText("CountDown", store.transform);
         store.SetActive(false);
 
