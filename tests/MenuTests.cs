@@ -46,11 +46,11 @@ public class MenuTests : Start
     [Fact]
     public void CountdownTicksDownAndStillShowsAtExactlyTheWait()
     {
-        Boot();
         int now;
         string before, after;
         do
         {
+            Boot();
             now = Now();
             PlayerPrefs.SetInt(GM.START_TIME_SHOW_AD, now - Config.TIME_TO_WATCH_AD + 1);
             Do("click Store");

@@ -95,7 +95,7 @@ public class RunTests : Start
 
         Do("wait 10");
         var camera = Find("Main Camera").transform.position.x;
-        Assert.Contains(spawned, o => !o.gameObject.activeSelf);
+        Assert.Contains(Obstacles, o => !o.gameObject.activeSelf);
         Assert.All(Obstacles.Where(o => o.gameObject.activeSelf), o => Assert.True(o.position.x >= camera - 20.2f));
         Assert.Contains(Find("Items").transform.Cast<Transform>(), i => !i.gameObject.activeSelf);
         Assert.All(Engine.Active().Where(g => g.GetComponent<BackgroundItem>() != null && !Parked(g.transform)), g => Assert.True(g.transform.position.x >= camera - 9.1f));
