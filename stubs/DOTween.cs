@@ -10,7 +10,7 @@ namespace DG.Tweening
 {
     public enum LoopType { Restart, Yoyo }
 
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly }
 
     /// <summary>
     /// A change over time, with loops and a callback after the last loop.

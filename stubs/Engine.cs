@@ -436,11 +436,7 @@ namespace UnityEngine
             set => localRotation = Quaternion.Euler(value);
         }
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform p)
         {
