@@ -67,6 +67,11 @@ public class MainMenuController : MonoBehaviour {
 			// wait with 70 s passed shows "03:50".
 			int remainTime = curTime - time;
 
+			// Once the wait is over, CheckToShowViewAdButton shows ViewAds and ends the countdown.
+			if (remainTime > Config.TIME_TO_WATCH_AD) {
+				CheckToShowViewAdButton ();
+				return;
+			}
 			countDownText.text = FormatDuration(Config.TIME_TO_WATCH_AD - remainTime);
 		}
 	}
@@ -134,8 +139,6 @@ public class MainMenuController : MonoBehaviour {
 
 		int id = GM.instance.GetPlayerSelected ();
 
-		SetSelected (id);
-
 		string bought = GM.instance.GetBoughtPlayer();
 		// The bought list holds character ids joined by ';'. Every part must parse as an int and
 		// index listBtnBuy.
@@ -146,6 +149,8 @@ public class MainMenuController : MonoBehaviour {
 			int boughtID = int.Parse (tempArr [i]);
 			listBtnBuy[boughtID].transform.GetChild(0).gameObject.GetComponent<Text> ().text = "Select";
 		}
+		// After the bought labels, so the chosen one reads "Selected".
+		SetSelected (id);
 
 	}
 		
@@ -220,7 +225,8 @@ public class MainMenuController : MonoBehaviour {
 			gemSuccessText.gameObject.SetActive(false);
 		});
 		// This counts up to the stored total, so the reward must already be added to the saved
-		// stars.
+		// stars. The store's own count takes the new total too, so a purchase spends it.
+		currentGem = GM.instance.GetGem ();
 		StartCoroutine (TweenTextValue (gemText, GM.instance.GetGem () - Config.REWARD_VIDEO_GEM, GM.instance.GetGem (), 1.0f));
 
 		// The cooldown starts now. The check below then finds 0 s passed and starts the countdown.
@@ -327,12 +333,14 @@ public class MainMenuController : MonoBehaviour {
 	int getCurrentTime()
 	{
 		System.DateTime now = System.DateTime.Now;
+		int day = (now.Date - new System.DateTime (2000, 1, 1)).Days;
 		int hour = now.Hour;
 		int minute = now.Minute;
 		int second = now.Second;
 
-		// Seconds since local midnight, 0 to 86399, e.g. 01:02:03 -> 3723.
-		int total = hour * 3600 + minute * 60 + second;
+		// Seconds since 2000-01-01 local time, so the count goes on across midnight, e.g. 01:02:03
+		// on day 9000 -> 777603723. It fits an int until 2068.
+		int total = day * 86400 + hour * 3600 + minute * 60 + second;
 
 		return total;
 	}

@@ -92,8 +92,8 @@ public class Spawner : MonoBehaviour
             for (int j = 0; j < 5; j++)
             {
                 GameObject go = Instantiate(listObstaclePrefabs[i], obstacleParent.transform);
-                // Obstacles are parked at x = 100, which keeps them away from the left edge where
-                // ObstacleHolder would recycle them.
+                // Obstacles are parked at x = 100. Once the camera passes x = 120, ObstacleHolder
+                // switches them off and hands them back, and they stay in the pool once.
                 go.transform.position = new Vector2(100f, -14f);
                 listObstaclePool.Add(go);
                 // Renamed to "prefabIndex-copyIndex", such as "2-4".
@@ -195,7 +195,11 @@ public class Spawner : MonoBehaviour
             }
         }
 
-        listObstacleActive.Remove(go);
+        // A parked copy was never taken from the pool, so it is not added again.
+        if (!listObstacleActive.Remove(go))
+        {
+            return;
+        }
         listObstaclePool.Add(go);
     }
 

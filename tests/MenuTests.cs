@@ -9,7 +9,7 @@ public class MenuTests : Start
 
     static Transform Price(int index) => Find("Buy" + index).transform.GetChild(0);
 
-    static int Now() => (int)System.DateTime.Now.TimeOfDay.TotalSeconds;
+    static int Now() => (int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds;
 
     [Fact]
     public void MenuShowsOnlyTheChosenPreviewRunningAndFollowsTheSettings()
@@ -33,7 +33,7 @@ public class MenuTests : Start
         Boot();
         Do("click Store");
         Assert.Equal("350", TextOf("Stars"));
-        Assert.Equal(new[] { "Select", "300", "300", "1200", "1200" }, new[] { 0, 1, 2, 4, 5 }.Select(i => Price(i).GetComponent<Text>().text));
+        Assert.Equal(new[] { "Select", "300", "300", "Selected", "1200", "1200" }, Enumerable.Range(0, 6).Select(i => Price(i).GetComponent<Text>().text));
         Assert.Equal("selected", Find("Buy3").GetComponent<Image>().sprite.name);
         Assert.Equal(new Color(1, 0.5f, 0), Price(3).GetComponent<Shadow>().effectColor);
         Assert.All(Enumerable.Range(0, 6), i => Assert.Equal("Run", Find("ShopImage" + i).GetComponent<Animator>().state));
@@ -63,6 +63,11 @@ public class MenuTests : Start
         while (now != Now());
         Assert.Equal(("00:01", "00:00", "00:00"), (before, after, TextOf("CountDown")));
         Assert.False(Shown("ViewAds"));
+
+        // A reward taken yesterday, a minute later in the day than now.
+        PlayerPrefs.SetInt(GM.START_TIME_SHOW_AD, Now() - 86400 + 60);
+        Do("click Close", "click Store");
+        Assert.True(Shown("ViewAds"));
     }
 
     [Fact]
@@ -99,21 +104,29 @@ public class MenuTests : Start
     [Fact]
     public void RewardedVideoGivesStarsCountsThemUpAndStartsTheCountdown()
     {
-        PlayerPrefs.SetInt(GM.GEM, 5);
+        PlayerPrefs.SetInt(GM.GEM, 300);
         Boot();
         Do("click Store", "click ViewAds");
-        Assert.Equal(15, PlayerPrefs.GetInt(GM.GEM, 0));
+        Assert.Equal(310, PlayerPrefs.GetInt(GM.GEM, 0));
         Assert.Equal("You have been received 10 star", TextOf("GemSuccess"));
         Assert.False(Shown("ViewAds"));
         Assert.Equal("05:00", TextOf("CountDown"));
         Do("wait 0.5");
-        Assert.InRange(int.Parse(TextOf("Stars")), 6, 14);
+        Assert.InRange(int.Parse(TextOf("Stars")), 301, 309);
         Do("wait 0.6");
-        Assert.Equal("15", TextOf("Stars"));
+        Assert.Equal("310", TextOf("Stars"));
         Do("wait 1.8");
         Assert.True(Shown("GemSuccess"));
         Do("wait 0.2");
         Assert.False(Shown("GemSuccess"));
+
+        // The store stays open: a purchase spends the new total, and ViewAds is back once the wait is over.
+        Do("click Buy1");
+        Assert.Equal(10, PlayerPrefs.GetInt(GM.GEM, 0));
+        PlayerPrefs.SetInt(GM.START_TIME_SHOW_AD, PlayerPrefs.GetInt(GM.START_TIME_SHOW_AD, 0) - Config.TIME_TO_WATCH_AD - 1);
+        Do("wait 0.02");
+        Assert.True(Shown("ViewAds"));
+        Assert.False(Shown("CountDown"));
     }
     [Fact]
     public void SoundSwitchIsSavedAndSilencesTheNextRun()

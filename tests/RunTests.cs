@@ -102,6 +102,21 @@ public class RunTests : Start
     }
 
     [Fact]
+    public void AnObstacleInPlayStaysWhereItIsUntilItGoesBack()
+    {
+        Play();
+        // Where each obstacle stood a moment ago; one spawned from its parking place may move.
+        var last = Obstacles.ToDictionary(o => o, o => o.position);
+        for (int i = 0; i < 3000; i++)
+        {
+            float camera = Find("Main Camera").transform.position.x;
+            Do("wait 0.1");
+            Assert.All(Obstacles.Where(o => o.gameObject.activeSelf && last[o].y > -10 && last[o].x > camera - 19), o => Assert.Equal(last[o].x, o.position.x));
+            last = Obstacles.ToDictionary(o => o, o => o.position);
+        }
+    }
+
+    [Fact]
     public void CollectedGemsShowAgainWhenTheRowGoesBackToThePool()
     {
         Play();
