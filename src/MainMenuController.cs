@@ -65,14 +65,14 @@ public class MainMenuController : MonoBehaviour {
 
 			// Seconds passed since the last ad reward. The countdown shows the rest, e.g. a 300 s
 			// wait with 70 s passed shows "03:50".
-			int remainTime = curTime - time;
+			int passedTime = curTime - time;
 
 			// Once the wait is over, CheckToShowViewAdButton shows ViewAds and ends the countdown.
-			if (remainTime > Config.TIME_TO_WATCH_AD) {
+			if (passedTime > Config.TIME_TO_WATCH_AD) {
 				CheckToShowViewAdButton ();
 				return;
 			}
-			countDownText.text = FormatDuration(Config.TIME_TO_WATCH_AD - remainTime);
+			countDownText.text = FormatDuration(Config.TIME_TO_WATCH_AD - passedTime);
 		}
 	}
 
@@ -241,9 +241,9 @@ public class MainMenuController : MonoBehaviour {
 		int time = GM.instance.GetStartTime ();
 		int curTime = getCurrentTime ();
 
-		int remainTime = curTime - time;
+		int passedTime = curTime - time;
         // At exactly TIME_TO_WATCH_AD the countdown stays up and reads "00:00".
-        if (remainTime > Config.TIME_TO_WATCH_AD) {
+        if (passedTime > Config.TIME_TO_WATCH_AD) {
 			btnViewAds.gameObject.SetActive (true);
 			countDownText.gameObject.SetActive (false);
 			updateText = false;
@@ -252,7 +252,7 @@ public class MainMenuController : MonoBehaviour {
 		else
 		{
 			countDownText.gameObject.SetActive (true);
-			int finalRemainTime = Config.TIME_TO_WATCH_AD - remainTime;
+			int finalRemainTime = Config.TIME_TO_WATCH_AD - passedTime;
 			countDownText.text = FormatDuration (finalRemainTime);
 			print ("minus Time: " + finalRemainTime);
 			updateText = true;
